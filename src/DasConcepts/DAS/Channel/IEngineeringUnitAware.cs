@@ -1,0 +1,7 @@
+namespace RALMEDEX.DAS.Concepts.DAS.Channel
+{
+    public interface IEngineeringUnitAware
+    {
+        string EngineeringUnits { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace RALMEDEX.DAS.Concepts
+{
+    public interface ITriggerable
+    {
+        void Trigger();
+    }
+}
