@@ -120,6 +120,7 @@ namespace RALMEDEX.DAS.Concepts
             set
             {
                 _MvPerEu.Value = value;
+                _AdcToEuScalingFactor = null;
             }
         }
 
@@ -145,6 +146,7 @@ namespace RALMEDEX.DAS.Concepts
             set
             {
                 _ProportionalToExcitation.Value = value;
+                _AdcToEuScalingFactor = null;
             }
         }
 
@@ -187,6 +189,7 @@ namespace RALMEDEX.DAS.Concepts
             set
             {
                 _ExcitationVoltage.Value = value;
+                _AdcToEuScalingFactor = null;
             }
 
         }
@@ -209,6 +212,7 @@ namespace RALMEDEX.DAS.Concepts
 				{
 					_FactoryExcitationVoltage.UnInitialize();
 				}
+				_AdcToEuScalingFactor = null;
 			}
 		}
 
@@ -220,13 +224,13 @@ namespace RALMEDEX.DAS.Concepts
 		public double MeasuredExcitationVoltage
 		{
 			get { return _MeasuredExcitationVoltage.Value; }
-			set { _MeasuredExcitationVoltage.Value = value; }
+			set { _MeasuredExcitationVoltage.Value = value; _AdcToEuScalingFactor = null; }
 		}
 
         public bool IsInverted
         {
             get { return _IsInverted.Value; }
-            set { _IsInverted.Value = value; }
+            set { _IsInverted.Value = value; _AdcToEuScalingFactor = null; }
         }
 
         private double InitialEU

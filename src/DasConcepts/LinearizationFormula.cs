@@ -293,6 +293,8 @@ namespace RALMEDEX.DAS.Concepts
         }
         public void FromPolynomialString(string s, CultureInfo culture)
         {
+            _coefficients.Clear();
+            _exponents.Clear();
             string[] polys = s.Split(',');
             foreach (string poly in polys)
             {

@@ -32,6 +32,7 @@ namespace RALMEDEX.DAS.Concepts.Tests
             Assert.True(id.Equals(new Id("das-01")));
             Assert.False(id.Equals(new Id("DAS-02")));
             Assert.True(id.CompareTo(new Id("DAS-02")) < 0);
+            Assert.Contains(new Id("das-01"), new System.Collections.Generic.HashSet<Id> { id });
             string text = id;
             Assert.Equal("DAS-01", text);
             var e = Assert.ThrowsAny<Utilities.Exceptional.Exception>(() => id.CompareTo(null));

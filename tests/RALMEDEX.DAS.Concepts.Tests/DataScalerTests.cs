@@ -40,6 +40,8 @@ namespace RALMEDEX.DAS.Concepts.Tests
             DataScaler scaler = Linear(0.5, 2);
             Assert.Equal(0.25, scaler.GetAdcToEuScalingFactor());
             Assert.Equal(25.0, scaler.GetEU((Int16)100));
+            scaler.SetMvPerEu(1);
+            Assert.Equal(50.0, scaler.GetEU((Int16)100));
         }
 
         [Fact]
@@ -58,12 +60,18 @@ namespace RALMEDEX.DAS.Concepts.Tests
             scaler.FactoryExcitationVoltage = 10;
             scaler.ProportionalToExcitation = true;
             Assert.Equal(5.0, scaler.GetAdcToEuScalingFactor()); // 0.5 / (0.01 * 10)
+            scaler.FactoryExcitationVoltage = 0;
+            scaler.MeasuredExcitationVoltage = 2;
+            Assert.Equal(25.0, scaler.GetAdcToEuScalingFactor()); // 0.5 / (0.01 * 2)
+            scaler.ProportionalToExcitation = false;
+            Assert.Equal(50.0, scaler.GetAdcToEuScalingFactor());
         }
 
         [Fact]
         public void GetEUInvertsFromTheDataZeroLevelAndAddsInitialAndUserOffsets()
         {
             DataScaler scaler = Linear(0.5, 2);
+            Assert.Equal(0.25, scaler.GetAdcToEuScalingFactor());
             scaler.IsInverted = true;
             scaler.SetDataZeroLevelADC(20);
             scaler.SetInitialEU(3);

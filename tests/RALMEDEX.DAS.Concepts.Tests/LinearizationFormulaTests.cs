@@ -48,6 +48,10 @@ namespace RALMEDEX.DAS.Concepts.Tests
                 Assert.True(formula.IsValid());
                 Assert.Equal(text, new LinearizationFormula(formula).ToSerializeString());
             }
+            LinearizationFormula reloaded = new LinearizationFormula();
+            reloaded.FromSerializeString("Polynomial_1.5x0,-2x1");
+            reloaded.FromSerializeString("Polynomial_3x1");
+            Assert.Equal("Polynomial_3x1", reloaded.ToSerializeString());
         }
 
         [Fact]

@@ -86,7 +86,7 @@ namespace RALMEDEX.DAS.Concepts.DAS
         {
             try
             {
-                return value.GetHashCode();
+                return StringComparer.OrdinalIgnoreCase.GetHashCode(value);
             }
             catch (System.Exception e)
             {
