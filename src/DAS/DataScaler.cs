@@ -13,7 +13,7 @@ namespace RALMEDEX.DAS.Concepts
         private Utilities.DotNetProgrammingConstructs.Property<double> _ScaleFactorMv = new Utilities.DotNetProgrammingConstructs.Property<double>(typeof(DataScaler).Namespace + ".DataScaler.ScaleFactorMv", 0, false);
         private Utilities.DotNetProgrammingConstructs.Property<double> _MvPerEu = new Utilities.DotNetProgrammingConstructs.Property<double>(typeof(DataScaler).Namespace + ".DataScaler.MvPerEu", 1, true);
         private Utilities.DotNetProgrammingConstructs.Property<bool> _ProportionalToExcitation = new Utilities.DotNetProgrammingConstructs.Property<bool>(typeof(DataScaler).Namespace + ".DataScaler.ProportionalToExcitation", false, true);
-        private Utilities.DotNetProgrammingConstructs.Property<Test.Module.Channel.Sensor.ExcitationVoltageOption> _ExcitationVoltage = new Utilities.DotNetProgrammingConstructs.Property<Test.Module.Channel.Sensor.ExcitationVoltageOption>(typeof(DataScaler).Namespace + ".DataScaler.ExcitationVoltage", Test.Module.Channel.Sensor.ExcitationVoltageOption.Volt5, false);
+        private Utilities.DotNetProgrammingConstructs.Property<Test.Module.Channel.Sensor.ExcitationVoltageOption> _NominalExcitationVoltage = new Utilities.DotNetProgrammingConstructs.Property<Test.Module.Channel.Sensor.ExcitationVoltageOption>(typeof(DataScaler).Namespace + ".DataScaler.ExcitationVoltage", Test.Module.Channel.Sensor.ExcitationVoltageOption.Volt5, false);
 		private Utilities.DotNetProgrammingConstructs.Property<double> _FactoryExcitationVoltage = new Utilities.DotNetProgrammingConstructs.Property<double>(typeof(DataScaler).Namespace + ".DataScaler.FactoryExcitationVoltage", 0, false);
 		private Utilities.DotNetProgrammingConstructs.Property<double> _MeasuredExcitationVoltage = new Utilities.DotNetProgrammingConstructs.Property<double>(typeof(DataScaler).Namespace + ".DataScaler.MeasuredExcitationVoltage", 0, false);
         private Utilities.DotNetProgrammingConstructs.Property<bool> _IsInverted = new Utilities.DotNetProgrammingConstructs.Property<bool>(typeof(DataScaler).Namespace + ".DataScaler.IsInverted", false, false);
@@ -180,15 +180,15 @@ namespace RALMEDEX.DAS.Concepts
         {
             get
             {
-                if (_ExcitationVoltage.Value == Test.Module.Channel.Sensor.ExcitationVoltageOption.Undefined)
+                if (_NominalExcitationVoltage.Value == Test.Module.Channel.Sensor.ExcitationVoltageOption.Undefined)
                 {
                     throw new DataScaler.InvalidExcitationVoltageException("cannot use undefined excitation voltage to calculate scaling factor");
                 }
-                return (_ExcitationVoltage.Value);
+                return (_NominalExcitationVoltage.Value);
             }
             set
             {
-                _ExcitationVoltage.Value = value;
+                _NominalExcitationVoltage.Value = value;
                 _AdcToEuScalingFactor = null;
             }
 
