@@ -259,13 +259,13 @@ namespace RALMEDEX.DAS.Concepts
         {
             if (_linearizationEquation != null && _linearizationEquation.IsValid())
             {
-                var s1 = _linearizationEquation.GetLinearizedValue(GetMv(adc), ExcitationVoltage) * (IsInverted ? -1 : 1);
-                var s2 = _linearizationEquation.GetLinearizedValue(GetMv(DataZeroLevelADC), ExcitationVoltage) * (IsInverted ? -1 : 1);
-                if ((double.IsNaN(s2)) || (double.IsNegativeInfinity(s2)) || double.IsPositiveInfinity(s2))
+                var linearizedEU = _linearizationEquation.GetLinearizedValue(GetMv(adc), ExcitationVoltage) * (IsInverted ? -1 : 1);
+                var linearizedZeroLevelEU = _linearizationEquation.GetLinearizedValue(GetMv(DataZeroLevelADC), ExcitationVoltage) * (IsInverted ? -1 : 1);
+                if ((double.IsNaN(linearizedZeroLevelEU)) || (double.IsNegativeInfinity(linearizedZeroLevelEU)) || double.IsPositiveInfinity(linearizedZeroLevelEU))
                 {
-                    s2 = 0;
+                    linearizedZeroLevelEU = 0;
                 }
-                return s1 - s2 + InitialEU + UserOffsetEU;
+                return linearizedEU - linearizedZeroLevelEU + InitialEU + UserOffsetEU;
             }
             else
             {
