@@ -15,8 +15,8 @@ namespace RALMEDEX.DAS.Concepts
         public LinearizationFormula(LinearizationFormula copy)
         {
             _bIsValid = copy._bIsValid;
-            _coefficients = new System.Collections.Generic.List<double>(copy._coefficients.ToArray());
-            _exponents = new System.Collections.Generic.List<double>(copy._exponents.ToArray());
+            _coefficients = new System.Collections.Generic.List<double>(copy._coefficients);
+            _exponents = new System.Collections.Generic.List<double>(copy._exponents);
             _intercept = copy.Intercept;
             _linearizationExponent = copy._linearizationExponent;
             _mmPerMV = copy._mmPerMV;
@@ -325,8 +325,7 @@ namespace RALMEDEX.DAS.Concepts
             {
                 throw new NotSupportedException("unsupported Linearization Formula Format");
             }
-            Styles style = (Styles)Enum.Parse(typeof(Styles), parts[0], true);
-            Style = style;
+            Style = (Styles)Enum.Parse(typeof(Styles), parts[0], true);
             switch (Style)
             {
                 case Styles.IRTraccDiagnosticsZero:
