@@ -1,5 +1,5 @@
-using exe = RALMEDEX.Utilities.Exceptional
-;
+using exe = RALMEDEX.Utilities.Exceptional;
+
 namespace RALMEDEX.DAS.Concepts
 {
     public interface IRealtimeable
